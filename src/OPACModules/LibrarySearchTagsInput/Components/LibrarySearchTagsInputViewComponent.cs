@@ -29,7 +29,7 @@ namespace GALREVAN.OPACModules.LibrarySearchTagsInput.Components
             librarySearchTagsInputViewModel.UserId = GetUserId();
             if (applicationId != Guid.Empty && librarySearchTagsInputViewModel.UserId != null && librarySearchTagsInputViewModel.UserId != Guid.Empty)
             {
-                var filters = await _myFilterService.GetAllAsync(GetApplicationId(), new MyFilterQueryModel
+                var filters = await _myFilterService.GetAllAsync(applicationId, new MyFilterQueryModel
                 {
                     OwnerId = librarySearchTagsInputViewModel.UserId,
                     CurrentPage = 1,
